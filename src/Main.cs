@@ -38,6 +38,8 @@ namespace ClosedTunnel
             graphics.PreferredBackBufferHeight = 450;
             graphics.PreferredBackBufferWidth = 650;
             graphics.PreferMultiSampling = true;
+            // MonoGame asks for 32 samples before the device exists; Mesa under Xvfb offers 4.
+            graphics.PreparingDeviceSettings += (sender, e) => e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 4;
             IsMouseVisible = true;
 
             // The thread is created here but only started in LoadContent, once the SpriteBatch and

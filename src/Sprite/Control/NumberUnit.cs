@@ -1,4 +1,4 @@
-using S = ClosedTunnel.Sprite.SpriteObject;
+using S = ClosedTunnel.Sprite.Sprite;
 using P2 = Microsoft.Xna.Framework.Vector2;
 using P3 = Microsoft.Xna.Framework.Vector3;
 

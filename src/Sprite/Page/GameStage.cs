@@ -1,5 +1,6 @@
 using Microsoft.Xna.Framework;
 using ClosedTunnel.Sprite.Control;
+using MessageBox = ClosedTunnel.Sprite.Control.MessageBox;
 using ClosedTunnel.Library;
 using ClosedTunnel.System3D.Object;
 using ClosedTunnel.System3D.TimeLine;

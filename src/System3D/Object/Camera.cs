@@ -1,6 +1,5 @@
 using ClosedTunnel.Library;
 using ClosedTunnel.Sprite.Page;
-using ClosedTunnel.Sprite.Scene;
 using Microsoft.Xna.Framework;
 using System;
 

@@ -2,7 +2,10 @@ using System;
 using System.Diagnostics;
 using System.Threading;
 using ClosedTunnel;
+using ClosedTunnel.Sprite.Page;
+using ClosedTunnel.System3D.Object;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -25,6 +28,9 @@ namespace ClosedTunnel.Tests
 		readonly ManualResetEventSlim done = new ManualResetEventSlim();
 		Color[] capture;
 		bool captureWanted;
+		Action<Main> captureDraw;
+		/// <summary>The back buffer of the game's first frame.</summary>
+		public Color[] firstFrame;
 		Thread thread;
 
 		GameHost(Main main) : base(main)
@@ -66,7 +72,15 @@ namespace ClosedTunnel.Tests
 
 		public override void Draw(GameTime gameTime)
 		{
+			if (firstFrame == null) {
+				firstFrame = new Color[650 * 450];
+				GraphicsDevice.GetBackBufferData(firstFrame);
+			}
 			if (captureWanted) {
+				if (captureDraw != null) {
+					GraphicsDevice.Clear(Color.Black);
+					captureDraw(main);
+				}
 				var pixels = new Color[650 * 450];
 				GraphicsDevice.GetBackBufferData(pixels);
 				capture = pixels;
@@ -110,10 +124,14 @@ namespace ClosedTunnel.Tests
 			}
 		}
 
-		/// <summary>The back buffer as the next frame's Draw leaves it, before it is presented.</summary>
-		public Color[] Capture()
+		/// <summary>
+		/// The back buffer as the next frame's Draw leaves it, before it is presented; or, with draw,
+		/// as draw leaves it on a black screen.
+		/// </summary>
+		public Color[] Capture(Action<Main> draw = null)
 		{
 			capture = null;
+			captureDraw = draw;
 			captureWanted = true;
 			var clock = Stopwatch.StartNew();
 			while (capture == null) {
@@ -123,6 +141,63 @@ namespace ClosedTunnel.Tests
 			return capture;
 		}
 
+		/// <summary>Waits for the loading thread and the title's fade-in.</summary>
+		public GameHost Title()
+		{
+			Until(m => m.stage.title.stage != null && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
+			return this;
+		}
+
+		/// <summary>
+		/// Leaves whatever page the last test left and begins a fresh game as Title's Start does
+		/// (game.Reset, then stage.Start once the title has gone), then waits for its fade-in.
+		/// </summary>
+		public GameHost NewGame()
+		{
+			Title();
+			Do(m => {
+				Stage stage = m.stage;
+				foreach (Sprite.Sprite page in new Sprite.Sprite[] { stage.title, stage.howtoplay, stage.setting, stage.menu, stage.information, stage.gameover, stage.gameclear, stage.game }) {
+					page.fadeInFlag = page.fadeOutFlag = false;
+					page.Hide();
+				}
+				stage.game.Reset();
+				stage.Start();
+			});
+			Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
+			return this;
+		}
+
+		/// <summary>Puts the player at (x, z), turned to yaw and pitch (degrees), as a checkpoint does.</summary>
+		public void Stand(float x, float z, float yaw, float pitch = 0)
+		{
+			Do(m => {
+				Camera camera = m.stage.game.viewport.world.camera;
+				camera.position = new Vector3(x, 1.7f, z);
+				camera.yaw = yaw;
+				camera.pitch = pitch;
+			});
+			Frames(2);
+		}
+
+		/// <summary>Selects item id in the item box, as clicking its slot does.</summary>
+		public void Select(int id)
+		{
+			Do(m => {
+				m.stage.game.itemBox.selectFlag = true;
+				m.stage.game.itemBox.selectId = id;
+			});
+		}
+
+		/// <summary>A left click where the player looks.</summary>
+		public void Press()
+		{
+			XDoTool("mousedown 1");
+			Frames(3);
+			XDoTool("mouseup 1");
+			Frames(2);
+		}
+
 		public static void XDoTool(string arguments)
 		{
 			using (var process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false })) {
@@ -130,11 +205,13 @@ namespace ClosedTunnel.Tests
 			}
 		}
 
-		/// <summary>Moves the X pointer to (x, y) of the game's window.</summary>
+		/// <summary>
+		/// Moves the pointer to (x, y) of the game's window. The game's own Mouse.SetPosition warps
+		/// it: SDL under Xvfb does not see a pointer moved by xdotool until its next button event.
+		/// </summary>
 		public void Move(int x, int y)
 		{
-			Rectangle bounds = Do(m => m.Window.ClientBounds);
-			XDoTool("mousemove " + (bounds.X + x) + " " + (bounds.Y + y));
+			Do(m => Mouse.SetPosition(x, y));
 			Frames(2);
 		}
 
@@ -142,10 +219,7 @@ namespace ClosedTunnel.Tests
 		public void Click(int x, int y)
 		{
 			Move(x, y);
-			XDoTool("mousedown 1");
-			Frames(3);
-			XDoTool("mouseup 1");
-			Frames(2);
+			Press();
 		}
 
 		/// <summary>Holds a key (an X keysym name such as Escape, space, w) for some frames.</summary>

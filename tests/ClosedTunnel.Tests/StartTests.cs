@@ -11,7 +11,8 @@ namespace ClosedTunnel.Tests
 		public void Start_OpensTheWindowAndDrawsNowLoadingWithItsFont()
 		{
 			GameHost host = GameHost.Get();
-			Color[] first = host.Capture();
+			host.Until(m => host.firstFrame != null);
+			Color[] first = host.firstFrame;
 			Assert.Equal("塞がれた廃トンネル", host.Do(m => m.Window.Title));
 			Assert.Equal(new Point(650, 450), host.Do(m => new Point(m.GraphicsDevice.PresentationParameters.BackBufferWidth, m.GraphicsDevice.PresentationParameters.BackBufferHeight)));
 			Assert.True(host.Do(m => m.GraphicsDevice.PresentationParameters.MultiSampleCount) > 0);

@@ -11,7 +11,7 @@ namespace ClosedTunnel.Tests
 		[Fact]
 		public void Loading_LoadsEveryAssetAndFadesTheTitleIn()
 		{
-			GameHost host = GameHost.Get().Title();
+			GameHost host = GameHost.Get().ToTitle();
 			Assert.True(host.Do(m => TextureLibrary.numbers[9] != null && TextureLibrary.japanese != null && SoundLibrary.soundInstance.Count >= 13 && ModelLibrary.items[5].model != null && ModelLibrary.fade != null));
 			Color[] screen = host.Capture();
 			// The title texture's white border at (67, 30), and the Start button's at (280, 150).
@@ -25,6 +25,7 @@ namespace ClosedTunnel.Tests
 			GameHost host = GameHost.Get().NewGame();
 			// The button's placeholder box stands at the origin; the player at (0, 1.7, 6) faces it.
 			host.Stand(0, 6, 180);
+			host.Do(m => m.stage.game.brightness = 0.05f);
 			Color[] lit = host.Capture(m => Draw(m, new Vector3(0, -0.08f, -1)));
 			Color[] dark = host.Capture(m => Draw(m, new Vector3(0, 0, 1)));
 			int centre = 225 * 650 + 325, corner = 10 * 650 + 10;

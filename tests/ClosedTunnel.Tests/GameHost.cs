@@ -31,17 +31,16 @@ namespace ClosedTunnel.Tests
 		Action<Main> captureDraw;
 		/// <summary>The back buffer of the game's first frame.</summary>
 		public Color[] firstFrame;
-		Thread thread;
 
 		GameHost(Main main) : base(main)
 		{
 			this.main = main;
 		}
 
-		/// <summary>The running game, started anew when none runs (the first test, or after Quit).</summary>
+		/// <summary>The running game, started by the first test that asks (one process holds one game).</summary>
 		public static GameHost Get()
 		{
-			if (current == null || !current.thread.IsAlive) {
+			if (current == null) {
 				var started = new ManualResetEventSlim();
 				GameHost host = null;
 				var thread = new Thread(() => {
@@ -54,7 +53,6 @@ namespace ClosedTunnel.Tests
 				});
 				thread.Start();
 				started.Wait();
-				host.thread = thread;
 				current = host;
 			}
 			return current;
@@ -119,7 +117,8 @@ namespace ClosedTunnel.Tests
 		public void Until(Func<Main, bool> condition, int maxFrames = 600)
 		{
 			for (int i = 0; !Do(condition); i++) {
-				Assert.True(i < maxFrames, "the game never reached the state");
+				if (i >= maxFrames)
+					throw new TimeoutException("the game never reached the state");
 				Frames(1);
 			}
 		}
@@ -141,18 +140,19 @@ namespace ClosedTunnel.Tests
 			return capture;
 		}
 
-		/// <summary>Waits for the loading thread and the title's fade-in.</summary>
+		bool loaded;
+
+		/// <summary>Waits for the loading thread and the title's first fade-in.</summary>
 		public GameHost Title()
 		{
-			Until(m => m.stage.title.stage != null && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
+			if (!loaded)
+				Until(m => m.stage.title.stage != null && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
+			loaded = true;
 			return this;
 		}
 
-		/// <summary>
-		/// Leaves whatever page the last test left and begins a fresh game as Title's Start does
-		/// (game.Reset, then stage.Start once the title has gone), then waits for its fade-in.
-		/// </summary>
-		public GameHost NewGame()
+		/// <summary>Hides whatever page the last test left, then runs then on the game's thread.</summary>
+		void Leave(Action<Stage> then)
 		{
 			Title();
 			Do(m => {
@@ -161,11 +161,59 @@ namespace ClosedTunnel.Tests
 					page.fadeInFlag = page.fadeOutFlag = false;
 					page.Hide();
 				}
+				then(stage);
+			});
+		}
+
+		/// <summary>Back to the title page, as Information's Yes brings it.</summary>
+		public GameHost ToTitle()
+		{
+			Leave(stage => {
+				stage.BackTitle();
+				stage.title.StartFadeIn();
+			});
+			return Shown(m => m.stage.title);
+		}
+
+		/// <summary>A fresh game, begun as Title's Start begins it: game.Reset, then stage.Start.</summary>
+		public GameHost NewGame()
+		{
+			Leave(stage => {
 				stage.game.Reset();
 				stage.Start();
 			});
 			Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
 			return this;
+		}
+
+		/// <summary>Waits until the page has faded in and takes clicks.</summary>
+		public GameHost Shown(Func<Main, Sprite.Sprite> page)
+		{
+			Until(m => page(m).visible && page(m).alpha == 1 && !page(m).fadeInFlag && m.stage.clinkable);
+			return this;
+		}
+
+		/// <summary>Waits until the page has faded out.</summary>
+		public void Gone(Func<Main, Sprite.Sprite> page)
+		{
+			Until(m => !page(m).visible);
+		}
+
+		public static World World(Main m)
+		{
+			return m.stage.game.viewport.world;
+		}
+
+		/// <summary>A private field of the game's, for what it shows no other way.</summary>
+		public static T Field<T>(object owner, string name)
+		{
+			return (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+		}
+
+		/// <summary>Puts the player at (x, z) facing (toX, toZ).</summary>
+		public void Face(float x, float z, float toX, float toZ)
+		{
+			Stand(x, z, MathHelper.ToDegrees((float)Math.Atan2(toX - x, toZ - z)));
 		}
 
 		/// <summary>Puts the player at (x, z), turned to yaw and pitch (degrees), as a checkpoint does.</summary>
@@ -198,10 +246,16 @@ namespace ClosedTunnel.Tests
 			Frames(2);
 		}
 
-		public static void XDoTool(string arguments)
+		/// <summary>Runs xdotool (on the tests' display, or on display) and returns what it prints.</summary>
+		public static string XDoTool(string arguments, string display = null)
 		{
-			using (var process = Process.Start(new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false })) {
+			var start = new ProcessStartInfo("xdotool", arguments) { UseShellExecute = false, RedirectStandardOutput = true };
+			if (display != null)
+				start.Environment["DISPLAY"] = display;
+			using (var process = Process.Start(start)) {
+				string output = process.StandardOutput.ReadToEnd();
 				process.WaitForExit();
+				return output.Trim();
 			}
 		}
 

@@ -206,6 +206,9 @@ namespace ClosedTunnel.System3D.Object
             flags.secondGhost = false;
 
             flags.fenceDoorClosedClick = false;
+            flags.hingeCut = false;
+            flags.fenceDoorBclosed = false;
+            flags.firstGhostAppeared = false;
             
             // Clears all six item slots; the loop bound must match the array made in Init.
             for (int i = 0; i < 6; i++) {flags.items[i] = false;}

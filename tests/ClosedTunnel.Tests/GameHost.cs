@@ -182,6 +182,12 @@ namespace ClosedTunnel.Tests
 				stage.game.Reset();
 				stage.Start();
 			});
+			return InGame();
+		}
+
+		/// <summary>Waits until the game page has faded in and play runs.</summary>
+		public GameHost InGame()
+		{
 			Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
 			return this;
 		}

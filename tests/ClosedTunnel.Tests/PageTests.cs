@@ -104,16 +104,24 @@ namespace ClosedTunnel.Tests
 			host.Click(325, 410);
 			host.Shown(m => m.stage.menu);
 			host.Click(325, 230);
-			host.Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
+			host.InGame();
 			Assert.False(host.Do(m => m.stage.menu.visible));
-			// Back to title asks first: No returns to the menu, Yes goes to the title.
 			host.Key("Escape");
 			host.Shown(m => m.stage.menu);
-			host.Click(325, 410);
+			BackToTitleAsksFirst(host, 410, m => m.stage.menu);
+		}
+
+		/// <summary>
+		/// Back to title (at y backY) shows the confirmation page: No returns to the page it came
+		/// from, Yes goes to the title.
+		/// </summary>
+		static void BackToTitleAsksFirst(GameHost host, int backY, Func<Main, Sprite.Sprite> from)
+		{
+			host.Click(325, backY);
 			host.Shown(m => m.stage.information);
 			host.Click(325, 330);
-			host.Shown(m => m.stage.menu);
-			host.Click(325, 410);
+			host.Shown(from);
+			host.Click(325, backY);
 			host.Shown(m => m.stage.information);
 			host.Click(325, 270);
 			host.Shown(m => m.stage.title);
@@ -131,7 +139,7 @@ namespace ClosedTunnel.Tests
 			});
 			host.Shown(m => m.stage.gameover);
 			host.Click(325, 220);
-			host.Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
+			host.InGame();
 			Assert.Equal(-2f, host.Do(m => m.stage.game.viewport.world.camera.position.Z), 3);
 			Assert.False(host.Do(m => m.stage.game.gameover || m.stage.gameover.visible));
 			host.Do(m => {
@@ -139,14 +147,7 @@ namespace ClosedTunnel.Tests
 				m.stage.game.GameOver();
 			});
 			host.Shown(m => m.stage.gameover);
-			host.Click(325, 280);
-			host.Shown(m => m.stage.information);
-			host.Click(325, 330);
-			host.Shown(m => m.stage.gameover);
-			host.Click(325, 280);
-			host.Shown(m => m.stage.information);
-			host.Click(325, 270);
-			host.Shown(m => m.stage.title);
+			BackToTitleAsksFirst(host, 280, m => m.stage.gameover);
 		}
 	}
 }

@@ -17,7 +17,7 @@ namespace ClosedTunnel.Tests
 			host.Stand(0, -20, 0);
 			host.ToTitle();
 			host.Click(325, 170);
-			host.Until(m => m.stage.game.alpha == 1 && !m.stage.game.pause);
+			host.InGame();
 			Assert.Equal(6f, host.Do(m => World(m).camera.position.Z));
 			Assert.False(host.Do(m => m.stage.game.messageBox.visible));
 			host.Until(m => m.stage.game.messageBox.visible, 120);

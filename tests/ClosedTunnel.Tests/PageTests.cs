@@ -30,9 +30,8 @@ namespace ClosedTunnel.Tests
 			// Dragging the speed bar to the left end gives the slowest turning, reversed: 16 - 4.
 			Drag(host, 445, 133, 300);
 			Assert.Equal(12f, host.Do(m => m.stage.game.speed), 3);
-			// Undo puts the bar back at 8; releasing it there applies 8.
+			// Undo puts the bar back at 8 and applies it at once.
 			host.Click(500, 180);
-			Drag(host, 445, 133, 445);
 			Assert.Equal(8f, host.Do(m => m.stage.game.speed), 3);
 			Drag(host, 445, 73, 300);
 			Assert.Equal(0f, host.Do(m => SoundLibrary.volume), 3);

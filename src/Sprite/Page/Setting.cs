@@ -47,6 +47,7 @@ namespace ClosedTunnel.Sprite.Page
       undo.mouseDownFunction = delegate () 
 {
         speedTrackBar.SetValue(8);
+        speedTrackBar.bar.releasedFunction();
       }
 ;
       brightnessTrackBar = new TrackBar(0.05f, 0.5f);

@@ -37,7 +37,7 @@ namespace ClosedTunnel.Tests
 
 		static void Draw(Main m, Vector3 direction)
 		{
-			World world = m.stage.game.viewport.world;
+			World world = GameHost.World(m);
 			world.camera.UpDateView();
 			world.light.direction = direction;
 			m.GraphicsDevice.DepthStencilState = DepthStencilState.Default;

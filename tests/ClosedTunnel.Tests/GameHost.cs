@@ -226,7 +226,7 @@ namespace ClosedTunnel.Tests
 		public void Stand(float x, float z, float yaw, float pitch = 0)
 		{
 			Do(m => {
-				Camera camera = m.stage.game.viewport.world.camera;
+				Camera camera = World(m).camera;
 				camera.position = new Vector3(x, 1.7f, z);
 				camera.yaw = yaw;
 				camera.pitch = pitch;

@@ -132,14 +132,14 @@ namespace ClosedTunnel.Tests
 			GameHost host = GameHost.Get().NewGame();
 			// Checkpoint 1 (the switch pressed) restarts at z -2, facing into the tunnel.
 			host.Do(m => {
-				m.stage.game.viewport.world.flags.checkCount = 1;
+				GameHost.World(m).flags.checkCount = 1;
 				m.stage.game.pause = true;
 				m.stage.game.GameOver();
 			});
 			host.Shown(m => m.stage.gameover);
 			host.Click(325, 220);
 			host.InGame();
-			Assert.Equal(-2f, host.Do(m => m.stage.game.viewport.world.camera.position.Z), 3);
+			Assert.Equal(-2f, host.Do(m => GameHost.World(m).camera.position.Z), 3);
 			Assert.False(host.Do(m => m.stage.game.gameover || m.stage.gameover.visible));
 			host.Do(m => {
 				m.stage.game.pause = true;

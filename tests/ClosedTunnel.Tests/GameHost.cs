@@ -146,7 +146,7 @@ namespace ClosedTunnel.Tests
 		public GameHost Title()
 		{
 			if (!loaded)
-				Until(m => m.stage.title.stage != null && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
+				Until(m => !Field<bool>(m, "loadingFlag") && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
 			loaded = true;
 			return this;
 		}

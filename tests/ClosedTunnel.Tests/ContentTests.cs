@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using ClosedTunnel.Library;
+using ClosedTunnel.System3D.Container;
 using ClosedTunnel.System3D.Object;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -33,6 +35,29 @@ namespace ClosedTunnel.Tests
 			Assert.True(dark[centre].R < 30, "dark: " + dark[centre]);
 			Assert.True(dark[centre].R > 0, "the ambient light is gone: " + dark[centre]);
 			Assert.Equal(Color.Black, lit[corner]);
+		}
+
+		[Fact]
+		public void ModelObject_BoxesTheVerticesOfEveryMeshPart()
+		{
+			GameHost host = GameHost.Get().Title();
+			// Two meshes, each with its own buffer; the second one's part starts at its second vertex.
+			ModelObject box = host.Do(m => {
+				var meshes = new List<ModelMesh>();
+				foreach (Vector3[] corners in new[] { new[] { new Vector3(-1, 0, 0), new Vector3(0, 1, 1) }, new[] { new Vector3(50, 50, 50), new Vector3(3, 0, 0) } }) {
+					var buffer = new VertexBuffer(m.GraphicsDevice, VertexPositionNormalTexture.VertexDeclaration, 2, BufferUsage.None);
+					buffer.SetData(new[] { new VertexPositionNormalTexture(corners[0], Vector3.Up, Vector2.Zero), new VertexPositionNormalTexture(corners[1], Vector3.Up, Vector2.Zero) });
+#pragma warning disable CS0618
+					var part = new ModelMeshPart { VertexBuffer = buffer, VertexOffset = meshes.Count, NumVertices = 2 - meshes.Count };
+#pragma warning restore CS0618
+					meshes.Add(new ModelMesh(m.GraphicsDevice, new List<ModelMeshPart> { part }));
+				}
+				var model = new ModelObject(new ModelBase { model = new Model(m.GraphicsDevice, new List<ModelBone>(), meshes) });
+				model.UpDateAABB();
+				return model;
+			});
+			Assert.Equal(new Vector3(-1, 0, 0), box.minCorner);
+			Assert.Equal(new Vector3(3, 1, 1), box.maxCorner);
 		}
 
 		static void Draw(Main m, Vector3 direction)

@@ -79,9 +79,19 @@ namespace ClosedTunnel.System3D.Container
         }
       }
       VertexPositionNormalTexture[] vertices = new VertexPositionNormalTexture[allVerticesCount];
-      // Only the first mesh part's vertex buffer is read, into an array sized for all parts, and
-      // the vertices are assumed to use the VertexPositionNormalTexture layout.
-      model.model.Meshes[0].MeshParts[0].VertexBuffer.GetData(vertices);
+      // Each mesh part's vertices are read from its own vertex buffer, from its VertexOffset on,
+      // into the next free place; the vertices are assumed to use the VertexPositionNormalTexture
+      // layout.
+      int stride = VertexPositionNormalTexture.VertexDeclaration.VertexStride;
+      int read = 0;
+      foreach (ModelMesh mesh in model.model.Meshes)
+      {
+        foreach (ModelMeshPart part in mesh.MeshParts)
+        {
+          part.VertexBuffer.GetData(part.VertexOffset * stride, vertices, read, part.NumVertices, stride);
+          read += part.NumVertices;
+        }
+      }
       UpDateTransform();
       // Starting both corners at the first vertex makes the min and max loop correct for any count
       // of at least one.

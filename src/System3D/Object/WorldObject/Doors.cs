@@ -7,8 +7,8 @@ using Microsoft.Xna.Framework.Audio;
 namespace ClosedTunnel.System3D.Object.WorldObject
 {
   /// <summary>
-  /// Groups the tunnel's doors; Init builds each door and its floor collision box, Reset places
-  /// them and wires their click behaviour.
+  /// Groups the tunnel's doors; Init builds each door, its floor collision box and its click
+  /// behaviour, Reset places them.
   /// </summary>
   public class Doors : Container3D
   {
@@ -43,6 +43,28 @@ namespace ClosedTunnel.System3D.Object.WorldObject
       // to.
       switchDoor.CreateCollision(0, 0, 0, 0);
       fenceDoorClosed.CreateCollision(0, 0, 0, 0);
+      // The click handlers are added here, once: Reset runs again on every new game.
+      fenceDoorB.mouseDownFunction += FenceDoorLockClick;
+      tunnelDoorA.mouseDownFunction += TunnelDoorAClick;
+      tunnelDoorB.mouseDownFunction += TunnelDoorBClick;
+      fenceDoorClosed.mouseDownFunction += delegate () 
+{
+        // While locked, a click only reports the jammed door, sets tunnelReturn and calls
+        // CutHinge.
+        if (fenceDoorClosed.locked)
+        {
+          world.game.messageBox.Show("ドアが曲げられて動かなくなっている。　奥まで行くしかないか・・・。");
+          world.flags.tunnelReturn = true;
+          world.CutHinge();
+        }
+        else if (!fenceDoorClosed.opened)
+        {
+          fenceDoorA.aabb.enabled = true;
+          world.game.messageBox.Show("ドアが開いた。");
+        }
+        world.flags.fenceDoorClosedClick = true;
+      }
+;
       base.Init();
     }
     public override void Reset()
@@ -65,16 +87,12 @@ namespace ClosedTunnel.System3D.Object.WorldObject
       fenceDoorB.openAngle = MathHelper.ToRadians(280);
       fenceDoorB.speed = MathHelper.ToRadians(1.5f);
       fenceDoorB.locked = true;
-      // Reset is where this handler is added with +=, so each Reset adds one more copy and one
-      // click runs it that many times.
-      fenceDoorB.mouseDownFunction += FenceDoorLockClick;
       fenceDoorB.UpDateAABB();
       tunnelDoorA.x = -3.40f;
       tunnelDoorA.z = -27.40f;
       tunnelDoorA.closeAngle = 0;
       tunnelDoorA.openAngle = MathHelper.ToRadians(80);
       tunnelDoorA.speed = MathHelper.ToRadians(1.5f);
-      tunnelDoorA.mouseDownFunction += TunnelDoorAClick;
       tunnelDoorA.locked = true;
       tunnelDoorA.UpDateAABB();
       tunnelDoorB.x = -3.40f;
@@ -84,7 +102,6 @@ namespace ClosedTunnel.System3D.Object.WorldObject
       // later Open swings fully.
       tunnelDoorB.openAngle = MathHelper.ToRadians(5);
       tunnelDoorB.speed = MathHelper.ToRadians(1.5f);
-      tunnelDoorB.mouseDownFunction += TunnelDoorBClick;
       // Fires each time an opening completes.
       tunnelDoorB.finishOpening = delegate () 
 {
@@ -116,25 +133,7 @@ namespace ClosedTunnel.System3D.Object.WorldObject
       // since the check for positive speed wants rotationY above openAngle.
       fenceDoorClosed.openAngle = MathHelper.ToRadians(-40);
       fenceDoorClosed.speed = MathHelper.ToRadians(3);
-      fenceDoorClosed.mouseDownFunction += delegate () 
-{
-        // While locked, a click only reports the jammed door, sets tunnelReturn and calls
-        // CutHinge.
-        if (fenceDoorClosed.locked)
-        {
-          world.game.messageBox.Show("ドアが曲げられて動かなくなっている。　奥まで行くしかないか・・・。");
-          world.flags.tunnelReturn = true;
-          world.CutHinge();
-        }
-        else if (!fenceDoorClosed.opened)
-        {
-          fenceDoorA.aabb.enabled = true;
-          world.game.messageBox.Show("ドアが開いた。");
-        }
-        world.flags.fenceDoorClosedClick = true;
-      }
-;
-      // Set after the handler is attached and after base.Reset cleared locked.
+      // Set after base.Reset cleared locked.
       fenceDoorClosed.locked = true;
       fenceDoorClosed.UpDateAABB();
     }

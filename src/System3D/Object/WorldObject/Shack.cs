@@ -44,6 +44,8 @@ namespace ClosedTunnel.System3D.Object.WorldObject
             // Taking the wirecutter sets off the second and third ghosts through Comein.
             wirecutter.mouseDownFunction += world.ghosts.Comein;
 
+            shackDoor.mouseDownFunction += DoorClick;
+
             AddChild(shackDoor);
             AddChild(safeDoor);
             AddChild(box);
@@ -75,9 +77,6 @@ namespace ClosedTunnel.System3D.Object.WorldObject
             shackDoor.openAngle = MathHelper.ToRadians(100f);
             shackDoor.speed = MathHelper.ToRadians(1.5f);
             shackDoor.locked = true;
-            // This handler is added with += on every Reset, so each new game adds one more
-            // DoorClick call per click.
-            shackDoor.mouseDownFunction += DoorClick;
             shackDoor.UpDateAABB();
 
             safeDoor.x = 1.2f;

@@ -1,7 +1,3 @@
-using S = ClosedTunnel.Sprite.Sprite;
-using P2 = Microsoft.Xna.Framework.Vector2;
-using P3 = Microsoft.Xna.Framework.Vector3;
-
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;

@@ -1,7 +1,3 @@
-using M4 = Microsoft.Xna.Framework.Matrix;
-using P3 = Microsoft.Xna.Framework.Vector3;
-using P2 = Microsoft.Xna.Framework.Vector2;
-
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
@@ -16,7 +12,7 @@ namespace ClosedTunnel.System3D.Container
     {
         public Model model;
         public List<List<Texture2D>> textures = new List<List<Texture2D>>();
-        public List<List<P3>> colors = new List<List<P3>>();
+        public List<List<Vector3>> colors = new List<List<Vector3>>();
         public List<List<bool>> enabled = new List<List<bool>>();
     }
 }

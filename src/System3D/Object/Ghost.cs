@@ -1,8 +1,3 @@
-using M4 = Microsoft.Xna.Framework.Matrix;
-using P4 = Microsoft.Xna.Framework.Vector4;
-using P3 = Microsoft.Xna.Framework.Vector3;
-using P2 = Microsoft.Xna.Framework.Vector2;
-
 using System;
 using ClosedTunnel.System3D.Container;
 using Microsoft.Xna.Framework;
@@ -299,7 +294,7 @@ namespace ClosedTunnel.System3D.Object
             {
                 if (!cameraLooked)
                 {
-                    world.camera.LookGhost(new P3(x, y, z));
+                    world.camera.LookGhost(new Vector3(x, y, z));
                 }
                 if (type == 2)
                 {

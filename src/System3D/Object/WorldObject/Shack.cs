@@ -1,6 +1,3 @@
-using P3D = Microsoft.Xna.Framework.Vector3;
-using M4 = Microsoft.Xna.Framework.Matrix;
-
 using System;
 using ClosedTunnel.System3D.Container;
 using ClosedTunnel.System3D.Object.DoorObject;

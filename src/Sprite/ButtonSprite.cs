@@ -30,7 +30,7 @@ namespace ClosedTunnel.Sprite
 			{
 				Vector2 point=WorldPoint();
 				if (point.X < stage.mouseState.X && stage.mouseState.X < point.X + texture.Width && point.Y < stage.mouseState.Y && stage.mouseState.Y < point.Y + texture.Height
-					&& stage.clinkable)
+					&& stage.clickable)
 				{
 					if (!mouseOverFlag)
 					{
@@ -60,7 +60,7 @@ namespace ClosedTunnel.Sprite
 				else
 				{
 				    // When clicks are blocked the hover state is frozen rather than reset.
-				    if(stage.clinkable)
+				    if(stage.clickable)
 				    {
                         mouseDownFlag = false;
                         if (mouseOverFlag)

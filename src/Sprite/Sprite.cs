@@ -105,12 +105,12 @@ namespace ClosedTunnel.Sprite
       fadeInFlag = true;
       // Clicks stay blocked during the fade unless setClickable is set; they are turned back on
       // when the fade ends.
-      stage.clinkable = setClickable;
+      stage.clickable = setClickable;
     }
     public void StartFadeOut()
     {
       fadeOutFlag = true;
-      stage.clinkable = setClickable;
+      stage.clickable = setClickable;
       // テクスチャを白に戻す
       for (int c = 0; c < children.Count; c++)
       {
@@ -131,7 +131,7 @@ namespace ClosedTunnel.Sprite
         {
           alpha = 1;
           fadeInFlag = false;
-          stage.clinkable = true;
+          stage.clickable = true;
           if (finishFadeIn != null)
           {
             finishFadeIn();
@@ -146,7 +146,7 @@ namespace ClosedTunnel.Sprite
           fadeOutFlag = false;
           // Hide sets alpha to 0 and hides the sprite, so an overshoot below zero does not stay.
           Hide();
-          stage.clinkable = true;
+          stage.clickable = true;
           if (finishFadeOut != null)
           {
             finishFadeOut();

@@ -146,7 +146,7 @@ namespace ClosedTunnel.Tests
 		public GameHost Title()
 		{
 			if (!loaded)
-				Until(m => !Field<bool>(m, "loadingFlag") && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clinkable, 3000);
+				Until(m => !Field<bool>(m, "loadingFlag") && m.stage.title.visible && m.stage.title.alpha == 1 && m.stage.clickable, 3000);
 			loaded = true;
 			return this;
 		}
@@ -195,7 +195,7 @@ namespace ClosedTunnel.Tests
 		/// <summary>Waits until the page has faded in and takes clicks.</summary>
 		public GameHost Shown(Func<Main, Sprite.Sprite> page)
 		{
-			Until(m => page(m).visible && page(m).alpha == 1 && !page(m).fadeInFlag && m.stage.clinkable);
+			Until(m => page(m).visible && page(m).alpha == 1 && !page(m).fadeInFlag && m.stage.clickable);
 			return this;
 		}
 

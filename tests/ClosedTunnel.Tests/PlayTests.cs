@@ -194,7 +194,7 @@ namespace ClosedTunnel.Tests
 		{
 			for (int i = 0; i < times; i++) {
 				host.Click(up ? 358 : 292, 64 + 50 * wheel);
-				host.Until(m => m.stage.clinkable);
+				host.Until(m => m.stage.clickable);
 			}
 		}
 

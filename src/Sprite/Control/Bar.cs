@@ -25,7 +25,7 @@ namespace ClosedTunnel.Sprite.Control
 		{
 			holding = true;
 			enabled = false;
-			stage.clinkable = false;
+			stage.clickable = false;
 			margin = (int)(stage.mouseState.X - WorldPoint().X);
 		}
 		
@@ -42,7 +42,7 @@ namespace ClosedTunnel.Sprite.Control
 				if(stage.mouseState.LeftButton == ButtonState.Released) {
 					holding = false;
 					enabled = true;
-					stage.clinkable = true;
+					stage.clickable = true;
 					if(releasedFunction != null) releasedFunction();
 				}
 			}

@@ -7,7 +7,7 @@ namespace ClosedTunnel.Sprite.Page
 {
 	public class Stage : Sprite
 	{
-		public bool clinkable = true;
+		public bool clickable = true;
 		public MouseState mouseState;
 		public Title title = new Title();
 		public HowToPlay howtoplay = new HowToPlay();

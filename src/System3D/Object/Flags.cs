@@ -15,7 +15,7 @@ namespace ClosedTunnel.System3D.Object
 		public bool tunnelDoorBOpen;
 		public bool[] items;
 		public int checkCount;
-		public bool firstGhostDisappered;
+		public bool firstGhostDisappeared;
 		public bool lightFell;
 		public bool secondGhost;
 		public bool fenceDoorBclosed;

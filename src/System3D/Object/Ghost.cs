@@ -173,7 +173,7 @@ namespace ClosedTunnel.System3D.Object
             instance.Play();
         }
 
-        public void Disapper()
+        public void Disappear()
         {
             visible = false;
             instance.Stop();

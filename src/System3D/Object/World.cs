@@ -49,7 +49,7 @@ namespace ClosedTunnel.System3D.Object
 
         Drum drum = new Drum();
 
-        ModelObject tuunel;
+        ModelObject tunnel;
 
         public Item stone;
         public Item key;
@@ -73,7 +73,7 @@ namespace ClosedTunnel.System3D.Object
             world = this;
             camera.world = this;
 
-            tuunel = new ModelObject(ModelLibrary.tunnel);
+            tunnel = new ModelObject(ModelLibrary.tunnel);
             fenceDoorLock = new ModelObject(ModelLibrary.fencedoorlock);
             fenceDoorUnlock = new ModelObject(ModelLibrary.fencedoorunlock);
             latch = new ModelObject(ModelLibrary.latch);
@@ -119,7 +119,7 @@ namespace ClosedTunnel.System3D.Object
                     }
                 });
             
-            AddChild(tuunel);
+            AddChild(tunnel);
             AddChild(doors);
             AddChild(fade);
 
@@ -200,7 +200,7 @@ namespace ClosedTunnel.System3D.Object
             flags.tunnelDoorBStop = false;
             flags.tunnelDoorBOpen = false;
 
-            flags.firstGhostDisappered = false;
+            flags.firstGhostDisappeared = false;
             flags.lightFell = false;
 
             flags.secondGhost = false;

@@ -109,7 +109,7 @@ namespace ClosedTunnel.System3D.Object.WorldObject
         tunnelDoorB.speed = MathHelper.ToRadians(2);
         // The ghost only appears if the first ghost has already gone and the second has not been
         // triggered yet.
-        if (world.flags.firstGhostDisappered && !world.flags.secondGhost)
+        if (world.flags.firstGhostDisappeared && !world.flags.secondGhost)
         {
           world.ghosts.first.Appear();
           world.ghosts.first.type = 1;

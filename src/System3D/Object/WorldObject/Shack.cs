@@ -306,8 +306,8 @@ namespace ClosedTunnel.System3D.Object.WorldObject
                     world.doors.tunnelDoorB.Close();
                     world.doors.tunnelDoorB.finishClosing += () =>
                     {
-                        first.Disapper();
-                        world.flags.firstGhostDisappered = true;
+                        first.Disappear();
+                        world.flags.firstGhostDisappeared = true;
                     };
                     first.type = 0;
                     break;

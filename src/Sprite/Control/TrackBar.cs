@@ -38,8 +38,8 @@ namespace ClosedTunnel.Sprite.Control
 		public void SetValue(float value)
 		{
 			this.value = value;
-			float max = 130f / (this.max - this.min);
-			bar.x = (int)((max * value) + 15f - max * min);
+			float scale = 130f / (max - min);
+			bar.x = (int)((scale * value) + 15f - scale * min);
 		}
 		
 		/// <summary>
@@ -48,8 +48,8 @@ namespace ClosedTunnel.Sprite.Control
 		/// </summary>
 		public float GetValue()
 		{
-			float max = 130f / (this.max - this.min);
-			return (float)(bar.x - 15 + max * min) / max;
+			float scale = 130f / (max - min);
+			return (bar.x - 15 + scale * min) / scale;
 		}
 	}
 }

@@ -124,7 +124,7 @@ namespace ClosedTunnel.System3D.Collision2D
 		    foreach (GroundedAABB grounded in groundedAABB)
 		    {
                 if (!grounded.enabled) continue;
-				res = grounded.Collision(new Microsoft.Xna.Framework.Vector2(position.X, position.Y));
+				res = grounded.Collision(position);
 				if (res.collision)
 				{
 				    state.collision = (state.collision || res.collision);

@@ -25,7 +25,6 @@ namespace ClosedTunnel.System3D.Object.WorldObject
 		/// </summary>
 		protected override void MouseDown()
 		{
-		    FinishWaiting finishWaiting=null;
 			if (world.doors.switchDoor.opened == true && !world.flags.lightFell)
 			{
 				world.flags.lightFell=true;
@@ -37,14 +36,14 @@ namespace ClosedTunnel.System3D.Object.WorldObject
                 world.game.AddWait(
                     new Wait(
                     160, 
-                    finishWaiting ?? (finishWaiting = () =>
+                    () =>
 				{
 					world.tunnelLight.visible = false;
 					world.lightFallen.visible = true;
                     world.piece.visible = true;
                     SoundLibrary.Play3D(10, new Vector3(0, 1.7f, -15), world.camera.position, world.camera.vector);
                     world.game.messageBox.Show("何かが壊れる音がした。");
-                }))
+                })
                     );
                 world.flags.checkCount=1;
 			}
